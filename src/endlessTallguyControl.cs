@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class endlessTallguyControl : MonoBehaviour {
+		public static bool startGame;
+		public bool crash;
+
+		void Start () {
+				startGame = true;
+		}
+}
