@@ -93,6 +93,7 @@ public static class Example {
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
 			int frames = 1;
 			if (words[0] == "key") Engine.key = Enum.Parse<KeyCode>(words[1]);
 			else if (words[0] == "click") Engine.click = new[] { float.Parse(words[1]), float.Parse(words[2]) };

@@ -39,7 +39,8 @@ public class GameTests {
 	public void MenuStartShowsTheBannerAndKeepsTheSavedSettings() {
 		PlayerPrefs.SetString("SoundOn", "False");
 		Time.timeScale = 0;
-		Menu();
+		System.Console.SetIn(new System.IO.StringReader(" \n"));
+		Example.Main([]);
 		Assert.True(BannerView.last.loaded && BannerView.last.shown);
 		Assert.Equal("True", PlayerPrefs.GetString("MusicOn"));
 		Assert.Equal("False", PlayerPrefs.GetString("SoundOn"));
