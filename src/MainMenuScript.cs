@@ -69,8 +69,8 @@ public class MainMenuScript : MonoBehaviour {
 		void Update(){
 			
 				if(Input.GetKeyDown (KeyCode.Escape) &&  (isHelp==false) && (isSetting==false)){
-					isQuit=isQuit!=true;
-					isMenu = isMenu==false;
+					isQuit=!isQuit;
+					isMenu = !isMenu;
 				}
 				 else if(Input.GetKeyDown (KeyCode.Escape)){
 						isSetting=false;
