@@ -55,15 +55,15 @@ public class Opponentendless : MonoBehaviour {
 										transform.position -= new Vector3 (0, 0, 1);
 								}
 						}
-						if (start == true) {
+						if (start) {
 								if (left) {
 										if (transform.position.x <= -1.8f) {
 												transform.position += new Vector3 (0.1f, 0, 0);
 										}
 								}
 						}
-						if (start == true) {
-								if (right == true) {
+						if (start) {
+								if (right) {
 										if (transform.position.x >= 7.6f) {
 												transform.position -= new Vector3 (0.1f, 0, 0);
 										}
@@ -87,9 +87,8 @@ public class Opponentendless : MonoBehaviour {
 			
 			if(!playerCrashed){
 					RaycastHit hit;
-					 hit = new RaycastHit();
 					Debug.DrawRay(opponent.position + new Vector3(0.4f,1.0f,0),Vector3.right * 1.5f,Color.red);
-					if(Physics.Raycast(opponent.transform.position+new Vector3(0.4f,1.0f,0),Vector3.right,out hit,1.5f))
+					if(Physics.Raycast(opponent.position+new Vector3(0.4f,1.0f,0),Vector3.right,out hit,1.5f))
 					{
 							Debug.DrawRay(opponent.position,Vector3.right ,Color.red);
 							if(hit.collider.tag.Contains("Player"))
@@ -123,7 +122,7 @@ public class Opponentendless : MonoBehaviour {
 								}
 							}
 					}
-					if(Physics.Raycast(opponent.transform.position+new Vector3(-0.4f,1.0f,0),Vector3.left ,out hit,1.5f))
+					if(Physics.Raycast(opponent.position+new Vector3(-0.4f,1.0f,0),Vector3.left ,out hit,1.5f))
 					{
 							 
 							Debug.DrawRay(opponent.position + new Vector3(-0.4f,1.0f,0),Vector3.left * 5,Color.red);
