@@ -34,8 +34,6 @@ public class MotorCamera : MonoBehaviour
 	}
 	void Update(){
 			if(followPlayer){
-					PlayerControl data =  target.GetComponent<PlayerControl>();
-				 
 					if(reverse)
 					{
 							backAngle = 0;
@@ -47,9 +45,6 @@ public class MotorCamera : MonoBehaviour
 					float yAngle = Mathf.SmoothDampAngle(transform.eulerAngles.y,target.eulerAngles.y + backAngle,ref yVelocity,smooth);
 			float xAngle = Mathf.SmoothDampAngle(transform.eulerAngles.x,target.eulerAngles.x + Angle,ref xVelocity,smooth);
 			
-			Vector3 position = target.position;
-			
-			position += Quaternion.Euler (50f, yAngle, 0f) * new Vector3 (0f, 0, 5);
 			transform.eulerAngles = new Vector3 (28.955f,yAngle,0f);
 
 			Vector3 dir = transform.rotation * -Vector3.forward; // update the camera's direction
